@@ -1,0 +1,23 @@
+using Microsoft.Practices.Prism.Modularity;
+using System.ComponentModel.Composition;
+using Microsoft.Practices.Prism.MefExtensions.Modularity;
+using Microsoft.Practices.Prism.Regions;
+
+namespace BackItUp.Modules.Sync
+{
+    /// <summary>
+    /// Loads after HomeModule, which this module depends on.
+    /// </summary>
+    [ModuleExport(typeof(SyncModule), InitializationMode = InitializationMode.WhenAvailable, DependsOnModuleNames = new[] { "HomeModule" })]
+    public class SyncModule : IModule
+    {
+        [Import]
+        public IRegionManager regionManager;
+        public void Initialize()
+        {
+            // Registers SyncView in MainRegion; this step's views are added to that region later,
+            // through navigation.
+            regionManager.RegisterViewWithRegion("MainRegion", typeof(SyncView));
+        }
+    }
+}
