@@ -1,0 +1,7 @@
+namespace BIUCore.Extension
+{
+    public enum CompressLevel
+    {
+        NONE = 0
+    }
+}
