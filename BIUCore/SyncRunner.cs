@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -13,6 +14,8 @@ namespace BIUCore
     /// </summary>
     internal static class SyncRunner
     {
+        private static readonly TimeSpan TimeResolution = TimeSpan.FromSeconds(2);
+
         public static void Run(SyncJob job, CancellationToken cancellationToken)
         {
             if (!Directory.Exists(job.LeftPath) || !Directory.Exists(job.RightPath))
@@ -52,7 +55,7 @@ namespace BIUCore
                 {
                     throw new JobFailedException(ErrorCode.WRITE_OBJECT_FAILED);
                 }
-                catch (System.UnauthorizedAccessException)
+                catch (UnauthorizedAccessException)
                 {
                     throw new JobFailedException(ErrorCode.WRITE_OBJECT_FAILED);
                 }
@@ -77,9 +80,12 @@ namespace BIUCore
             {
                 var sourceFile = new FileInfo(file);
                 var targetFile = new FileInfo(Path.Combine(targetRoot, file.Substring(source.Length + 1)));
+                // Write times closer than the file systems' coarsest resolution (FAT: 2 seconds)
+                // count as the same, so a copied file is not copied again.
+                TimeSpan newerBy = sourceFile.LastWriteTimeUtc - targetFile.LastWriteTimeUtc;
                 bool isChanged = onlyNewer
-                    ? sourceFile.LastWriteTimeUtc > targetFile.LastWriteTimeUtc
-                    : sourceFile.LastWriteTimeUtc != targetFile.LastWriteTimeUtc || sourceFile.Length != targetFile.Length;
+                    ? newerBy > TimeResolution
+                    : newerBy.Duration() > TimeResolution || sourceFile.Length != targetFile.Length;
                 if (!targetFile.Exists || isChanged)
                 {
                     copies.Add(new KeyValuePair<string, string>(sourceFile.FullName, targetFile.FullName));
@@ -91,7 +97,7 @@ namespace BIUCore
     /// <summary>
     /// A run that failed with the error code the job then carries.
     /// </summary>
-    internal class JobFailedException : System.Exception
+    internal class JobFailedException : Exception
     {
         public JobFailedException(ErrorCode errorCode)
         {

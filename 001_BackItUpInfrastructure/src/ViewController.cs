@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Controls;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism;
 
@@ -358,7 +358,7 @@ namespace BackItUp.Infrastructure
         /// <summary>
         /// do a naviation action: display the HomeView
         /// </summary>
-        public void GotoHomeView(object obj)
+        public void GotoHomeView(object obj = null)
         {
             if (null == Application.Current)
             {

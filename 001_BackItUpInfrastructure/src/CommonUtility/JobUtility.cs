@@ -5,7 +5,7 @@ using BIUCore.Models;
 using Utilities;
 using System.Windows;
 using Utilities.Common;
-using BIUCore.DataManager;
+using static BIUCore.DataManager;
 using BackItUp.NLogger;
 using BackItUp.Infrastructure.Models;
 using BackItUp.Infrastructure.Interface;

@@ -1,23 +1,20 @@
 using System;
 using BackItUp.Infrastructure.CommonUtility;
-using BIUCore.Core;
 using BIUCore.Database;
 using BIUCore.Error;
 using BIUCore.Models;
-using BIUCore.Utils;
 using LocalFileRestore;
 using BackItUp.NLogger;
 using Utilities.Common;
 using System.IO;
-using BIUCore.DataManager;
+using static BIUCore.DataManager;
 using BIUCore.Cloud;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using BackItUp.Infrastructure.Events;
 using Microsoft.Practices.Prism.Events;
 using BIUCore.Migration;
 using NBEngineLib;
 using BackItUp.Theme;
-using BIUCore.Native;
 using BackItUp.Infrastructure.Models;
 
 namespace BackItUp.Infrastructure.Extensions

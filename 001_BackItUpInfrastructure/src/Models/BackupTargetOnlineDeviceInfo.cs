@@ -1,5 +1,4 @@
 using System;
-using BackItUp.Infrastructure.ParameterConverters;
 using BackItUp.OnlineService;
 using BIUCore.Cloud;
 using BIUCore.Models;

@@ -2,7 +2,7 @@ namespace BackItUp.Infrastructure.Models
 {
     using IO = System.IO;
 
-    using BIUCore.DataManager;
+    using static BIUCore.DataManager;
 
     /// <summary>
     /// Adds only a writability flag to the base device information.

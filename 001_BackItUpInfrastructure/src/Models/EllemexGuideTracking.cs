@@ -74,7 +74,7 @@ namespace BackItUp.Infrastructure.Models
         /// <param name="error"></param>
         /// <param name="extraMsg"></param>
         /// <param name="errorMsg"></param>
-        public EllemexGuideTracking(int level1, int level2, int level3, int level4, int screen, int error, string extraMsg, string errorMsg)
+        public EllemexGuideTracking(int level1, int level2, int level3, int level4, int screen = 0, int error = 0, string extraMsg = "", string errorMsg = "")
         {
             this.ContextOperationLevelOne = level1;
             this.ContextOperationLevelTwo = level2;

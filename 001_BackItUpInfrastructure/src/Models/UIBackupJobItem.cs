@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using BackItUp.Infrastructure.Extensions;
 using BackItUp.Infrastructure.Navigation;
-using BIUCore.DataManager;
+using static BIUCore.DataManager;
 using BIUCore.Models;
 using Utilities.Common;
 using Job = BIUCore.Models.Job;
