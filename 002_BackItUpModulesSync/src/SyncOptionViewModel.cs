@@ -1,6 +1,5 @@
 using BackItUp.Common;
 using BackItUp.Infrastructure;
-using BackItUp.Infrastructure.Command.Account;
 using BackItUp.Infrastructure.CommonUtility;
 using BackItUp.Infrastructure.Events;
 using BackItUp.Infrastructure.Interface;
@@ -401,7 +400,7 @@ namespace BackItUp.Modules.Sync
                     var upgradeSettingInfo = new UpgradeSettingInfo()
                     {
                         EventName = "Upgrade%20via%20schedule",
-                        Creator = UpgradeSettingInfo.JobCreator.SyncJob,
+                        Creator = UpgradeSettingInfo.JobCreator.Sync,
                         ScheduleType = SelectedScheduleType,
                     };
                     ViewController.Instance.GotoAccountUpgradeView(upgradeSettingInfo, true);

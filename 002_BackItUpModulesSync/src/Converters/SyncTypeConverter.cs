@@ -31,10 +31,14 @@ namespace BackItUp.Modules.Sync.Converters
       {
         return default(SyncType);
       }
+      // Only the button that becomes checked sets the SyncType, e.g. parameter "2" yields
+      // (SyncType)2; the one that its group unchecks leaves the choice as it is.
+      if (value is bool && !(bool)value)
+      {
+        return Binding.DoNothing;
+      }
       int buttonSetting = 0;
       int.TryParse(parameter.ToString(), out buttonSetting);
-      // Returns the button's SyncType whatever its checked state, e.g. parameter "2" always yields
-      // (SyncType)2.
       return (SyncType)buttonSetting;
     }
   }
