@@ -187,33 +187,24 @@ namespace Microsoft.Practices.Prism.Regions
 
         private static void NotifyNavigatedFrom(object view, NavigationContext context)
         {
-            INavigationAware aware = view as INavigationAware;
-            if (aware != null)
-            {
-                aware.OnNavigatedFrom(context);
-            }
-
-            object dataContext = GetDataContext(view);
-            aware = dataContext as INavigationAware;
-            if (aware != null)
-            {
-                aware.OnNavigatedFrom(context);
-            }
+            Notify(view, aware => aware.OnNavigatedFrom(context));
         }
 
         private static void NotifyNavigatedTo(object view, NavigationContext context)
         {
-            INavigationAware aware = view as INavigationAware;
-            if (aware != null)
-            {
-                aware.OnNavigatedTo(context);
-            }
+            Notify(view, aware => aware.OnNavigatedTo(context));
+        }
 
-            object dataContext = GetDataContext(view);
-            aware = dataContext as INavigationAware;
-            if (aware != null)
+        /// <summary>Calls the view, then its DataContext, where it is INavigationAware.</summary>
+        private static void Notify(object view, Action<INavigationAware> call)
+        {
+            foreach (object target in new[] { view, GetDataContext(view) })
             {
-                aware.OnNavigatedTo(context);
+                INavigationAware aware = target as INavigationAware;
+                if (aware != null)
+                {
+                    call(aware);
+                }
             }
         }
 
