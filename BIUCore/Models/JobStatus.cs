@@ -73,16 +73,16 @@ namespace BIUCore.Models
 
         internal void RaiseJobStart()
         {
-            var handler = JobStartEventHandler;
-            if (handler != null)
-            {
-                handler(this, new JobStatusChangedEventArgs());
-            }
+            Raise(JobStartEventHandler);
         }
 
         internal void RaiseJobEnd()
         {
-            var handler = JobEndEventHandler;
+            Raise(JobEndEventHandler);
+        }
+
+        private void Raise(EventHandler<JobStatusChangedEventArgs> handler)
+        {
             if (handler != null)
             {
                 handler(this, new JobStatusChangedEventArgs());
