@@ -37,12 +37,6 @@ namespace Microsoft.Practices.Prism.Regions
             get { return this.forwardStack.Count > 0; }
         }
 
-        /// <summary>The Uri of the active view, or null before the first navigation.</summary>
-        public Uri CurrentEntry
-        {
-            get { return this.currentEntry; }
-        }
-
         /// <summary>Records a new navigation: the current entry goes onto the back stack, forward is cleared.</summary>
         public void RecordNavigation(Uri target)
         {
