@@ -28,27 +28,51 @@ namespace Utilities.Common
         /// </summary>
         public static bool IsSubDir(string parentDir, string subDir)
         {
-            if (string.IsNullOrEmpty(parentDir) || string.IsNullOrEmpty(subDir))
+            string parent = Normalize(parentDir);
+            string sub = Normalize(subDir);
+            if (parent == null || sub == null)
             {
                 return false;
             }
-            string parent = Normalize(parentDir) + Path.DirectorySeparatorChar;
-            string sub = Normalize(subDir) + Path.DirectorySeparatorChar;
+            parent += Path.DirectorySeparatorChar;
+            sub += Path.DirectorySeparatorChar;
             return sub.Length > parent.Length && sub.StartsWith(parent, StringComparison.OrdinalIgnoreCase);
         }
 
         public static bool IsDirEqual(string firstDir, string secondDir)
         {
-            if (string.IsNullOrEmpty(firstDir) || string.IsNullOrEmpty(secondDir))
-            {
-                return false;
-            }
-            return string.Equals(Normalize(firstDir), Normalize(secondDir), StringComparison.OrdinalIgnoreCase);
+            string first = Normalize(firstDir);
+            string second = Normalize(secondDir);
+            return first != null && second != null && string.Equals(first, second, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>
+        /// The full path without a trailing separator; null for empty text or text that is no valid
+        /// path (a path pasted with its quotes, a '|', a stray ':', a path too long), which is then
+        /// neither inside nor equal to any folder.
+        /// </summary>
         private static string Normalize(string dir)
         {
-            return Path.GetFullPath(dir).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            if (string.IsNullOrEmpty(dir))
+            {
+                return null;
+            }
+            try
+            {
+                return Path.GetFullPath(dir).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
+            catch (NotSupportedException)
+            {
+                return null;
+            }
+            catch (PathTooLongException)
+            {
+                return null;
+            }
         }
     }
 }
