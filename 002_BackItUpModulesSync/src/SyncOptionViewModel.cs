@@ -411,7 +411,14 @@ namespace BackItUp.Modules.Sync
                     ViewController.Instance.GotoHomeView(job.OriginalJob);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // The user stays on this page and is told why.
+                LogHelper.UILogger.Error("OnGoForward failed", ex);
+                BackItUp.Theme.TaskDialogHelper.ShowTaskDialog(ResourceProvider.LoadString("IDS_SELECT_SYNC_OPTIONS"),
+                    ResourceProvider.LoadString("IDS_SYNC_JOB_SAVE_FAILED") + "\r\n\r\n" + ex.Message,
+                    ResourceProvider.LoadString("IDS_OK"), null, null);
+            }
         }
 
         private void OnCheckedChangedCommand(object parameter)

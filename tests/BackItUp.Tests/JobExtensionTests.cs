@@ -53,6 +53,16 @@ namespace BackItUp.Tests
         }
 
         [Fact]
+        public void GetCustomTimeCompareToNowDetail_CountsTheTimeWithinADay()
+        {
+            Assert.Equal("Right now", JobExtension.GetCustomTimeCompareToNowDetail(DateTime.Now));
+            Assert.Equal("5 minutes ago", JobExtension.GetCustomTimeCompareToNowDetail(DateTime.Now.AddMinutes(-5)));
+            Assert.Equal("3 hours ago", JobExtension.GetCustomTimeCompareToNowDetail(DateTime.Now.AddHours(-3)));
+            Assert.Equal("3 days ago", JobExtension.GetCustomTimeCompareToNowDetail(DateTime.Now.AddDays(-3)));
+            Assert.Equal("Tomorrow", JobExtension.GetCustomTimeCompareToNowDetail(DateTime.Now.AddHours(5)));
+        }
+
+        [Fact]
         public void GetSyncJobProgressDescription_CountsTheFilesOfTheRun()
         {
             string left = TempFolder.Create();

@@ -135,7 +135,9 @@ namespace BackItUp.Infrastructure.Burn
         protected virtual void Dispose(bool bdisposing)
         {
             //Ensure that Dispose is only called once
-            if (!isDisposed)
+            // From the finalizer the engine and model may already be finalized, so they are
+            // released only on the Dispose() path.
+            if (!isDisposed && bdisposing)
             {
                 // The engine is released before the model it was built on.
                 if (burnEngine != null)

@@ -89,9 +89,9 @@ namespace BackItUp.Infrastructure.Extensions
         {
             string formatDateTime = string.Empty;
 
-            // Only calendar dates are compared, so any time earlier today gives 0 and anything
-            // yesterday gives 86400, never a partial day.
-            long sencondsTotal = (long)(DateTime.Now.Date - time.Date).TotalSeconds;
+            // The full time is compared, so three hours earlier today gives 10800 and a time later
+            // today or tomorrow a negative value above -86400.
+            long sencondsTotal = (long)(DateTime.Now - time).TotalSeconds;
 
             long minutes = 60;
             long hours = minutes * 60;
@@ -103,8 +103,7 @@ namespace BackItUp.Infrastructure.Extensions
             long Years = days * 365;
 
 
-            // Since both sides are whole dates, the only value in this range is -86400 is
-            // excluded; it is effectively never hit, and future dates fall to the plain date
+            // Up to a day ahead reads "tomorrow"; future dates further on fall to the plain date
             // format.
             if (sencondsTotal < 0 && sencondsTotal > -days)
             {
@@ -842,6 +841,18 @@ namespace BackItUp.Infrastructure.Extensions
                                                         yesButtonText, noButtonText, string.Empty);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Tells the user that the job stays in the list because deleting it failed, by an error
+        /// code (error is null) or by the worker's exception.
+        /// </summary>
+        public static void ShowDeleteJobFailedTaskDialog(this Job jobData, Exception error)
+        {
+            LogHelper.UILogger.Error("Delete job failed: " + jobData.JobName, error);
+            TaskDialogHelper.ShowTaskDialog(ResourceProvider.LoadString("IDS_DELETE_STR"),
+                string.Format(ResourceProvider.LoadString("IDS_DELETEJOB_FAILED"), jobData.JobName),
+                ResourceProvider.LoadString("IDS_OK"), null, null);
         }
 
         #endregion

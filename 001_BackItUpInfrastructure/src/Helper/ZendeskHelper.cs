@@ -153,7 +153,7 @@ namespace BackItUp.Infrastructure.Helper
             user.Role = "end-user";
             user.Verified = true;
             ret = api.Users.CreateUser(user).User;
-            LogHelper.UILogger.DebugFormat("new user ID: {0}", ret.Id);
+            LogHelper.UILogger.DebugFormat("new user ID: {0}", ret == null ? "NULL" : ret.Id.ToString());
             return ret;
         }
 

@@ -50,10 +50,10 @@ namespace BackItUp.Infrastructure.Models
 
         public static BackupTargetOnlineDeviceInfo Create(IMyCloud cloud)
         {
-            string Email = cloud.GetEmail();
+            string Email = null == cloud ? null : cloud.GetEmail();
 
-            // Returns null when the cloud reports no e-mail. The e-mail doubles as Text and
-            // therefore as ToString().
+            // Returns null for no cloud, or when the cloud reports no e-mail. The e-mail doubles as
+            // Text and therefore as ToString().
             if (null == cloud || string.IsNullOrEmpty(Email))
                 return null;
 

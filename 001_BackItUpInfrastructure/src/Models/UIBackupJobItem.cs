@@ -92,7 +92,8 @@ namespace BackItUp.Infrastructure.Models
             {
                 // Restore points and backup data are removed only after the job itself is deleted
                 // successfully. Backup data stays when the user chose to keep backups.
-                if (BIUCore.DataManager.UIJobManagerInstance.DeleteBackupJob(curJob) == BIUCore.Error.ErrorCode.ERR_SUCCESS)
+                e.Result = BIUCore.DataManager.UIJobManagerInstance.DeleteBackupJob(curJob);
+                if ((BIUCore.Error.ErrorCode)e.Result == BIUCore.Error.ErrorCode.ERR_SUCCESS)
                 {
                     RestorePointManager.DeleteAllRestorePoint(curJob);
                     if (!isKeepBackups)
@@ -104,6 +105,11 @@ namespace BackItUp.Infrastructure.Models
             worker.RunWorkerCompleted += (s, e) =>
             {
                 this.IsInProgress = false;
+                // The job stays when the worker threw or the delete returned an error code.
+                if (e.Error != null || !BIUCore.Error.ErrorCode.ERR_SUCCESS.Equals(e.Result))
+                {
+                    curJob.ShowDeleteJobFailedTaskDialog(e.Error);
+                }
             };
             worker.RunWorkerAsync();
             // Runs at once, before the background deletion finishes.

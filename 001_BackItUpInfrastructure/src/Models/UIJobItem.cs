@@ -24,7 +24,7 @@ namespace BackItUp.Infrastructure.Models
     /// Base view model for one row of the job list. It wraps a core Job, mirrors its status into
     /// bindable progress, status text and warning flag, and builds the Run Now, Edit and Delete
     /// menu. The constructor hooks the job status and the shared date event. Dispose(bool) detaches
-    /// the start, end and date handlers.
+    /// the property-changed, start, end and date handlers.
     /// </summary>
     [Export]
     public class UIJobItem : NotificationObject, IDisposable
@@ -577,6 +577,7 @@ namespace BackItUp.Infrastructure.Models
 
             if (isDisposing)
             {
+                InnerJobUtility.JobStatus.PropertyChanged -= this.JobStatus_PropertyChanged;
                 InnerJobUtility.JobStatus.JobStartEventHandler -= this.JobStatus_JobStartEventHandler;
                 InnerJobUtility.JobStatus.JobEndEventHandler -= this.JobStatus_JobEndEventHandler;
 

@@ -369,6 +369,7 @@ namespace BackItUp.Infrastructure.Models
             worker.DoWork += (s, e) =>
                 {
                     BIUCore.Error.ErrorCode ret = BIUCore.DataManager.UIJobManagerInstance.DeleteBackupJob(backupJob);
+                    e.Result = ret;
                     if (ret == BIUCore.Error.ErrorCode.SUCCESS)
                     {
                         BIUCore.DataManager.RestorePointManager.DeleteAllRestorePoint(backupJob);
@@ -384,6 +385,10 @@ namespace BackItUp.Infrastructure.Models
             worker.RunWorkerCompleted += (s, e) =>
                 {
                     this.IsInProgress = false;
+                    if (e.Error != null || !BIUCore.Error.ErrorCode.SUCCESS.Equals(e.Result))
+                    {
+                        backupJob.ShowDeleteJobFailedTaskDialog(e.Error);
+                    }
                 };
 
             worker.RunWorkerAsync();

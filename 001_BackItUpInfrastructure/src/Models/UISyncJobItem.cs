@@ -34,7 +34,8 @@ namespace BackItUp.Infrastructure.Models
 
         /// <summary>
         /// Tracking is sent before the confirm dialog. After confirmation, the row stays marked in
-        /// progress while the sync job is deleted on a background worker.
+        /// progress while the sync job is deleted on a background worker; a failed delete is told
+        /// in a dialog.
         /// </summary>
         protected override void OnDelete()
         {
@@ -58,12 +59,16 @@ namespace BackItUp.Infrastructure.Models
             System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
             worker.DoWork += (s, e) =>
             {
-                BIUCore.DataManager.UIJobManagerInstance.DeleteSyncJob(syncJob);
+                e.Result = BIUCore.DataManager.UIJobManagerInstance.DeleteSyncJob(syncJob);
             };
 
             worker.RunWorkerCompleted += (s, e) =>
             {
                 IsInProgress = false;
+                if (e.Error != null || !BIUCore.Error.ErrorCode.SUCCESS.Equals(e.Result))
+                {
+                    syncJob.ShowDeleteJobFailedTaskDialog(e.Error);
+                }
             };
 
             worker.RunWorkerAsync();
