@@ -689,13 +689,12 @@ namespace BackItUp.Infrastructure
 
             NavigationParameters parameter = new NavigationParameters();
 
-			BackupJob originalJob = backupJob;
 			BackupNaviInfo naviInfo = new BackupNaviInfo();
-			naviInfo.OriginalJob = originalJob;
+			naviInfo.OriginalJob = backupJob;
 			naviInfo.TempJob = Job.CreateNewJob(JobType.Backup) as BackupJob;
-			if (null != originalJob)
+			if (null != backupJob)
 			{
-				naviInfo.OriginalJob = originalJob;
+				naviInfo.OriginalJob = backupJob;
 				naviInfo.IsCreateNew = false;
 			}
 			else

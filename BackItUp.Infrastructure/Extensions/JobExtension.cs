@@ -234,8 +234,7 @@ namespace BackItUp.Infrastructure.Extensions
         public static string GetFormattedUserAbortTime(this Job job, DateTime time)
         {
             string formattedTime = string.Empty;
-            string timeStr = string.Empty;
-            timeStr = GetCustomTimeCompareToNowDate(time);
+            string timeStr = GetCustomTimeCompareToNowDate(time);
 
             // A custom schedule reports a stop as canceled, any other schedule as aborted.
             if (job.JobScheduleOption.ScheduleType == JobScheduleType.JobRunAsMyDefine)
@@ -253,14 +252,13 @@ namespace BackItUp.Infrastructure.Extensions
         public static string GetFormattedTime(this Job job, DateTime time)
         {
             string formattedTime = string.Empty;
-            string timeStr = string.Empty;
             // If it is DateTime.MinValue means the job run at never backup.
             if (time.Equals(DateTime.MinValue))
             {
                 return ResourceProvider.LoadString("IDS_HOME_STATUS_NO_BACKUP");
             }
 
-            timeStr = GetCustomTimeCompareToNowDate(time);
+            string timeStr = GetCustomTimeCompareToNowDate(time);
 
             // Status show text when the job run as scheduled.
             if (job.JobScheduleOption.ScheduleType == JobScheduleType.JobRunAsMyDefine)
@@ -795,11 +793,10 @@ namespace BackItUp.Infrastructure.Extensions
             }
             string caption = ResourceProvider.LoadString("IDS_CONFIRM_PLEASE");
             //Since UI change the caption hyper link will be removed
-            string description = null;
-            description = string.Format(ResourceProvider.LoadString("IDS_CONFIRM_DELETE_SYNC_JOB_DESC"), jobData.JobName);
+            string description = string.Format(ResourceProvider.LoadString("IDS_CONFIRM_DELETE_SYNC_JOB_DESC"), jobData.JobName);
 
             string yesButtonText = ResourceProvider.LoadString("IDS_DELETEJOB_YES");
-            string noButtonText = ResourceProvider.LoadString("IDS_DELETEJOB_NO"); ;
+            string noButtonText = ResourceProvider.LoadString("IDS_DELETEJOB_NO");
             isKeepBackups = true;
             return TaskDialogHelper.ShowTaskDialog(caption, description,
                                     yesButtonText, noButtonText, string.Empty);
@@ -816,20 +813,18 @@ namespace BackItUp.Infrastructure.Extensions
             bool isKeepBackupToBeSelectedCheckBox =
                 jobData.JobTarget == JobTarget.Target_Optical || jobData.JobTarget == JobTarget.Target_Online;
 
-            const bool flag = true;
             string caption = ResourceProvider.LoadString("IDS_CONFIRM_PLEASE");
 
             //Since UI change the caption hyper link will be removed
-            string description = null;
-            description = ResourceProvider.LoadString("IDS_DELETEJOB_DESCRIPTION") + "\r\n\r\n"
+            string description = ResourceProvider.LoadString("IDS_DELETEJOB_DESCRIPTION") + "\r\n\r\n"
                 + ResourceProvider.LoadString("IDS_DELETEJOB_HEADING");
 
             string yesButtonText = ResourceProvider.LoadString("IDS_DELETEJOB_YES");
-            string noButtonText = ResourceProvider.LoadString("IDS_DELETEJOB_NO"); ;
+            string noButtonText = ResourceProvider.LoadString("IDS_DELETEJOB_NO");
             isKeepBackups = true;
             bool? result = null;
             // With the check box, the user's choice is returned through isKeepBackups.
-            if (flag == true && !isKeepBackupToBeSelectedCheckBox)
+            if (!isKeepBackupToBeSelectedCheckBox)
             {
                 result = TaskDialogHelper.ShowTaskDialog(caption, description,
                                                         yesButtonText, noButtonText, string.Empty,

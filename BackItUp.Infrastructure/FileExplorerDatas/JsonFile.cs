@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace BackItUp.Infrastructure.FileExplorerDatas
 {
@@ -52,9 +53,9 @@ namespace BackItUp.Infrastructure.FileExplorerDatas
         /// <summary>
         /// check this item is folder or not by attribute
         /// </summary>
-        public static bool CheckIsFolder(int Attr)
+        public static bool CheckIsFolder(int attr)
         {
-            return (Attr & 0x10) == 0x10;
+            return (attr & (int)FileAttributes.Directory) == (int)FileAttributes.Directory;
         }
 
         public override string ToString()

@@ -129,8 +129,8 @@ namespace BackItUp.Infrastructure.Helper
                 {
                     XmlElement element = (XmlElement)node;
                     feedback = new Feedback();
-                    feedback.UserName = element.GetAttribute("UserName").ToString();
-                    feedback.Email = element.GetAttribute("Email").ToString();
+                    feedback.UserName = element.GetAttribute("UserName");
+                    feedback.Email = element.GetAttribute("Email");
 
                     foreach (XmlNode subNode in node.ChildNodes)
                     {

@@ -146,13 +146,12 @@ namespace BackItUp.Infrastructure.Helper
         public static User CreateUser(ZendeskApi api, string email, string username)
         {
             LogHelper.UILogger.Debug("Start to create user");
-            User ret = null;
             User user = new User();
             user.Name = username;
             user.Email = email;
             user.Role = "end-user";
             user.Verified = true;
-            ret = api.Users.CreateUser(user).User;
+            User ret = api.Users.CreateUser(user).User;
             LogHelper.UILogger.DebugFormat("new user ID: {0}", ret == null ? "NULL" : ret.Id.ToString());
             return ret;
         }

@@ -78,8 +78,8 @@ namespace BackItUp.Infrastructure.Models
                 // Zero used space gives 0; otherwise the ratio never drops below 0.01. Example:
                 // 300 of 1000 gives 0.3, and 5 of 1000 gives 0.01 instead of 0.005.
                 if (UsedSpace == 0) return 0;
-                var lRes = Convert.ToDouble(UsedSpace) / Convert.ToDouble(TotalSize);
-                return lRes < 0.01 ? 0.01 : lRes;
+                var usedRate = Convert.ToDouble(UsedSpace) / Convert.ToDouble(TotalSize);
+                return usedRate < 0.01 ? 0.01 : usedRate;
             }
         }
 
@@ -91,9 +91,9 @@ namespace BackItUp.Infrastructure.Models
             {
                 // Compares only the first character, the drive letter, ignoring case.
                 // RootDirectory must be non-empty.
-                var fileSystemOfRootDrive = RootDirectory.Substring(0, 1);
-                var fileSystemOfSystem = Environment.SystemDirectory.Substring(0, 1);
-                return string.Equals(fileSystemOfRootDrive, fileSystemOfSystem, StringComparison.CurrentCultureIgnoreCase);
+                var rootDriveLetter = RootDirectory.Substring(0, 1);
+                var systemDriveLetter = Environment.SystemDirectory.Substring(0, 1);
+                return string.Equals(rootDriveLetter, systemDriveLetter, StringComparison.CurrentCultureIgnoreCase);
             }
         }
 

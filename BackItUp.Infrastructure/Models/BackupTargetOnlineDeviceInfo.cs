@@ -50,11 +50,11 @@ namespace BackItUp.Infrastructure.Models
 
         public static BackupTargetOnlineDeviceInfo Create(IMyCloud cloud)
         {
-            string Email = null == cloud ? null : cloud.GetEmail();
+            string email = null == cloud ? null : cloud.GetEmail();
 
             // Returns null for no cloud, or when the cloud reports no e-mail. The e-mail doubles as
             // Text and therefore as ToString().
-            if (null == cloud || string.IsNullOrEmpty(Email))
+            if (null == cloud || string.IsNullOrEmpty(email))
                 return null;
 
             long usedSpace = cloud.GetUsedSpace();
@@ -65,8 +65,8 @@ namespace BackItUp.Infrastructure.Models
 
             return new BackupTargetOnlineDeviceInfo(cloud.CloudProvider)
             {
-                Email = Email,
-                Text = Email,
+                Email = email,
+                Text = email,
                 TotalSpaceString = totalSpace.ToFileSize() + " " + ResourceProvider.LoadString("IDS_TOTAL_SPACE"),
                 FreeSpace = freeSpace.ToFileSize() + " " + ResourceProvider.LoadString("IDS_FREE"),
                 UsedSpaceString = ResourceProvider.LoadString("IDS_BACKUP_ONLINE_USEDSPACE").Replace("[USED_SPACE]", usedSpace.ToFileSize()),

@@ -14,8 +14,8 @@ namespace BackItUp.Infrastructure.Models
             switch (job.Type)
             { 
                 case JobType.BACK_UP:
-                    BackupJob temp = job as BackupJob;
-                    if (null != temp && temp.JobTarget == JobTarget.Online)
+                    BackupJob backupJob = job as BackupJob;
+                    if (null != backupJob && backupJob.JobTarget == JobTarget.Online)
                     {
                         return new UIOnlineBackupJobItem(job);
                     }

@@ -214,13 +214,13 @@ namespace BackItUp.Infrastructure.Models
 
         private void SetStatusWhenNotInProgress()
         {
-            BackupJob jobUtility = InnerJobUtility as BackupJob;
-            if (null == jobUtility)
+            BackupJob backupJob = InnerJobUtility as BackupJob;
+            if (null == backupJob)
             {
                 return;
             }
 
-            ProcessInfo = jobUtility.CloudUser.Email;            
+            ProcessInfo = backupJob.CloudUser.Email;            
         }
 
         /// <summary>
@@ -230,14 +230,11 @@ namespace BackItUp.Infrastructure.Models
         /// </summary>
         private void RefreshUsedSpace()
         {
-            BackupJob jobUtility = InnerJobUtility as BackupJob;
-            if (null == jobUtility)
+            BackupJob backupJob = InnerJobUtility as BackupJob;
+            if (null == backupJob)
             {
                 return;
             }
-
-            string usedsizeStr = string.Empty;
-            string totalsizeStr = string.Empty;
 
             Nullable<Int64> usedsize = null;
             Nullable<Int64> totalsize = null;
@@ -250,12 +247,12 @@ namespace BackItUp.Infrastructure.Models
 
             if (!usedsize.HasValue)
             {
-                usedsize = jobUtility.CloudUser.UsedSpace;
+                usedsize = backupJob.CloudUser.UsedSpace;
             }
 
             if (!totalsize.HasValue)
             {
-                totalsize = jobUtility.CloudUser.CapacitySpace;
+                totalsize = backupJob.CloudUser.CapacitySpace;
             }
 
             if (totalsize <= 0)
@@ -264,13 +261,12 @@ namespace BackItUp.Infrastructure.Models
             }
             else
             {
-                double temp = Math.Floor((usedsize.Value / (double)totalsize.Value) * 100);
-                Progress = (int)temp;
+                Progress = (int)Math.Floor((usedsize.Value / (double)totalsize.Value) * 100);
             }
 
 
-            usedsizeStr = ((double)usedsize.Value).ToFileSizeWithValidNumber();
-            totalsizeStr = ((double)totalsize.Value).ToFileSizeWithValidNumber();
+            string usedsizeStr = ((double)usedsize.Value).ToFileSizeWithValidNumber();
+            string totalsizeStr = ((double)totalsize.Value).ToFileSizeWithValidNumber();
 
 
             // The resource string must contain the [USED_SPACE] and [TOTAL_SPACE] placeholders.
