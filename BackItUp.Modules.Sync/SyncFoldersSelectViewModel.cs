@@ -336,8 +336,8 @@ namespace BackItUp.Modules.Sync
                 info.TempJob.SyncOption = new SyncOption();
             }
             // The labels are already URL-encoded for the analytics call.
-            var str = (SelectSyncType == SyncType.CompareBothSides) ? "Sync%20folder%201:1" : "Sync%20folder%20left%20to%20right";
-            AnalyticsHelper.TrackEvent("SyncJob", str);
+            var eventAction = (SelectSyncType == SyncType.CompareBothSides) ? "Sync%20folder%201:1" : "Sync%20folder%20left%20to%20right";
+            AnalyticsHelper.TrackEvent("SyncJob", eventAction);
 
             info.TempJob.LeftPath = LeftFolder;
             info.TempJob.RightPath = RightFolder;
@@ -348,9 +348,9 @@ namespace BackItUp.Modules.Sync
         {
             // Swaps the two paths; each setter refreshes the error texts and the forward state, so
             // the swap is rechecked in full.
-            var tempStr = RightFolder;
+            var rightStr = RightFolder;
             var leftStr = LeftFolder;
-            LeftFolder = tempStr;
+            LeftFolder = rightStr;
             RightFolder = leftStr;
             RaisePropertyChanged("LeftErrorText");
         }
@@ -423,11 +423,11 @@ namespace BackItUp.Modules.Sync
         /// </summary>
         public int ContextOperationLevelOne
         {
-            get { return 4; }
+            get { return (int)OperationInOneWindow.SyncJob; }
         }
         public int ContextOperationLevelTwo
         {
-            get { return 1; }
+            get { return (int)OperationInSyncJob.SyncSettings; }
         }
         private int contextOperationLevelThree = 0;
         public int ContextOperationLevelThree
@@ -440,7 +440,7 @@ namespace BackItUp.Modules.Sync
         }
         public int ContextScreen
         {
-            get { return 1; }
+            get { return (int)ScreenInfo.General; }
         }
         public int ContextError
         {

@@ -15,7 +15,7 @@ namespace BackItUp.Modules.Sync
         public IRegionManager regionManager;
         public void Initialize()
         {
-            // Registers SyncView in MainRegion; this step's views are added to that region later,
+            // Registers SyncView in MainRegion; the wizard's views are added to that region later,
             // through navigation.
             regionManager.RegisterViewWithRegion("MainRegion", typeof(SyncView));
         }

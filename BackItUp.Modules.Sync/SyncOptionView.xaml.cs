@@ -52,7 +52,7 @@ namespace BackItUp.Modules.Sync
             GC.SuppressFinalize(this);
         }
 
-        protected virtual void Cleanup(Boolean _IsCleanup)
+        protected virtual void Cleanup(Boolean isCleanup)
         {
             if (_alreadyDisposed)
             {
@@ -61,7 +61,7 @@ namespace BackItUp.Modules.Sync
 
             // Only explicit Cleanup reaches the view model; the finalizer passes false. Repeat
             // calls return early.
-            if (_IsCleanup && ViewModel != null)
+            if (isCleanup && ViewModel != null)
             {
                 ViewModel.Cleanup();
             }

@@ -219,13 +219,13 @@ namespace BackItUp.Modules.Sync
             }
         }
 
-        private bool _canEditName;
+        private bool _isNameReadOnly;
         public bool IsNameReadOnly
         {
-            get { return _canEditName; }
+            get { return _isNameReadOnly; }
             set
             {
-                if (_canEditName != value) { _canEditName = value; RaisePropertyChanged("IsNameReadOnly"); }
+                if (_isNameReadOnly != value) { _isNameReadOnly = value; RaisePropertyChanged("IsNameReadOnly"); }
             }
         }
 
@@ -315,7 +315,7 @@ namespace BackItUp.Modules.Sync
             //for update IsLicenseLimited property value
             DataManager.MyCloudInstance.Notify += new CloudNotifyEventHandler(_myCloud_Notify);
             base.Loaded(sender, e);
-            ((CompositePresentationEvent<object>)EventAggregator.GetEvent<CurrentViewUpdatedEvent>()).Publish(this);
+            EventAggregator.GetEvent<CurrentViewUpdatedEvent>().Publish(this);
             // Reset runs before the job data is read, so the name is editable again each time the
             // page loads.
             Reset();
@@ -392,7 +392,7 @@ namespace BackItUp.Modules.Sync
             try
             {
                 SaveData();
-                var job = ComplexParamObject[StringConstant.PARAM_KEY_BACKUP_JOBUTILITY] as SyncNaviInfo;
+                var naviInfo = ComplexParamObject[StringConstant.PARAM_KEY_BACKUP_JOBUTILITY] as SyncNaviInfo;
                 // Scheduled jobs without pro features go to the upgrade page. The job is then
                 // neither saved to the job manager nor started; only TempJob holds the edits.
                 if (IsLicenseLimited)
@@ -408,7 +408,7 @@ namespace BackItUp.Modules.Sync
                 else
                 {
                     StartSync();
-                    ViewController.Instance.GotoHomeView(job.OriginalJob);
+                    ViewController.Instance.GotoHomeView(naviInfo.OriginalJob);
                 }
             }
             catch (Exception ex)
@@ -608,27 +608,27 @@ namespace BackItUp.Modules.Sync
         /// </summary>
         private void UpdateFromSyncJobData()
         {
-            var job = this.ComplexParamObject[StringConstant.PARAM_KEY_BACKUP_JOBUTILITY] as SyncNaviInfo;
-            IsNewJob = job.IsCreateNew;
+            var naviInfo = this.ComplexParamObject[StringConstant.PARAM_KEY_BACKUP_JOBUTILITY] as SyncNaviInfo;
+            IsNewJob = naviInfo.IsCreateNew;
             // MaxValue marks "no start time read". Manual and continuous schedules keep it, and it
             // is replaced with the current time below.
             var startTime = DateTime.MaxValue;
 
             JobScheduleOption scheduleOption = null;
-            if (job.IsCachedOptionPage)
+            if (naviInfo.IsCachedOptionPage)
             {
-                scheduleOption = job.TempJob.JobScheduleOption;
+                scheduleOption = naviInfo.TempJob.JobScheduleOption;
             }
             else
             {
-                scheduleOption = job.OriginalJob.JobScheduleOption;
+                scheduleOption = naviInfo.OriginalJob.JobScheduleOption;
             }
             // A missing or NotScheduled option is shown as Manually. A fresh option is created on
             // TempJob, so the original job is not touched.
             if (scheduleOption == null || scheduleOption.ScheduleType == JobScheduleType.NotScheduled)
             {
-                job.TempJob.JobScheduleOption = new JobScheduleOption();
-                scheduleOption = job.TempJob.JobScheduleOption;
+                naviInfo.TempJob.JobScheduleOption = new JobScheduleOption();
+                scheduleOption = naviInfo.TempJob.JobScheduleOption;
                 scheduleOption.ScheduleType = JobScheduleType.Manually;
             }
 
@@ -648,8 +648,7 @@ namespace BackItUp.Modules.Sync
                     SelectedWeeklyType = scheduleOption.Weekly.DayOfWeek;
                     foreach (var item in WeeklyTypeItems)
                     {
-                        var day = (DayOfWeek)item.ID;
-                        item.IsChecked = day == SelectedWeeklyType;
+                        item.IsChecked = (DayOfWeek)item.ID == SelectedWeeklyType;
                     }
                     break;
                 case JobScheduleType.Monthly:
@@ -708,24 +707,24 @@ namespace BackItUp.Modules.Sync
             // wins over the original job's name.
             if (IsNewJob)
             {
-                if (job.IsCachedOptionPage)
+                if (naviInfo.IsCachedOptionPage)
                 {
-                    SyncJobName = job.TempJob.JobName;
+                    SyncJobName = naviInfo.TempJob.JobName;
                 }
                 else
                 {
-                    SyncJobName = DataManager.UIJobManagerInstance.GetUniqueJobName(job.TempJob);
+                    SyncJobName = DataManager.UIJobManagerInstance.GetUniqueJobName(naviInfo.TempJob);
                 }
             }
             else
             {
-                if (job.IsCachedOptionPage)
+                if (naviInfo.IsCachedOptionPage)
                 {
-                    SyncJobName = job.TempJob.JobName;
+                    SyncJobName = naviInfo.TempJob.JobName;
                 }
                 else
                 {
-                    SyncJobName = job.OriginalJob.JobName;
+                    SyncJobName = naviInfo.OriginalJob.JobName;
                 }
             }
         }
@@ -735,16 +734,16 @@ namespace BackItUp.Modules.Sync
         /// </summary>
         private void SaveData()
         {
-            var job = this.ComplexParamObject[StringConstant.PARAM_KEY_BACKUP_JOBUTILITY] as SyncNaviInfo;
+            var naviInfo = this.ComplexParamObject[StringConstant.PARAM_KEY_BACKUP_JOBUTILITY] as SyncNaviInfo;
             // Marks the page as cached so a later load reads TempJob back.
-            job.IsCachedOptionPage = true;
-            job.TempJob.JobName = SyncJobName;
-            if (job.TempJob.JobScheduleOption == null)
+            naviInfo.IsCachedOptionPage = true;
+            naviInfo.TempJob.JobName = SyncJobName;
+            if (naviInfo.TempJob.JobScheduleOption == null)
             {
-                job.TempJob.JobScheduleOption = new JobScheduleOption();
+                naviInfo.TempJob.JobScheduleOption = new JobScheduleOption();
             }
             AnalyticsHelper.TrackEvent("SyncJob", SelectedScheduleType == JobScheduleType.Manually ? "Manual" : "NonManual");
-            job.TempJob.JobScheduleOption.ScheduleType = SelectedScheduleType;
+            naviInfo.TempJob.JobScheduleOption.ScheduleType = SelectedScheduleType;
             var startTime = DateTime.Now;
             // The picker time is applied to today's date with seconds zeroed. For example, a
             // picker at 09:30:45 gives today 09:30:00. Schedules without a picker keep the full
@@ -758,30 +757,30 @@ namespace BackItUp.Modules.Sync
             switch (SelectedScheduleType)
             {
                 case JobScheduleType.Daily:
-                    job.TempJob.JobScheduleOption.Daily = new ScheduleDaily();
-                    job.TempJob.JobScheduleOption.Daily.StartTime = startTime;
+                    naviInfo.TempJob.JobScheduleOption.Daily = new ScheduleDaily();
+                    naviInfo.TempJob.JobScheduleOption.Daily.StartTime = startTime;
                     break;
                 case JobScheduleType.Weekly:
-                    job.TempJob.JobScheduleOption.Weekly = new ScheduleWeekly();
-                    job.TempJob.JobScheduleOption.Weekly.StartTime = startTime;
-                    job.TempJob.JobScheduleOption.Weekly.DayOfWeek = SelectedWeeklyType;
+                    naviInfo.TempJob.JobScheduleOption.Weekly = new ScheduleWeekly();
+                    naviInfo.TempJob.JobScheduleOption.Weekly.StartTime = startTime;
+                    naviInfo.TempJob.JobScheduleOption.Weekly.DayOfWeek = SelectedWeeklyType;
 
                     break;
                 case JobScheduleType.Monthly:
-                    job.TempJob.JobScheduleOption.Monthly = new ScheduleMonthly();
-                    job.TempJob.JobScheduleOption.Monthly.StartTime = startTime;
+                    naviInfo.TempJob.JobScheduleOption.Monthly = new ScheduleMonthly();
+                    naviInfo.TempJob.JobScheduleOption.Monthly.StartTime = startTime;
                     // Day-of-month wins if both flags are set. If neither is set, MonthlyMode
                     // keeps the new object's default.
                     if (IsUseDayInMonthly)
                     {
-                        job.TempJob.JobScheduleOption.Monthly.MonthlyMode = BIUCore.Models.MonthlyMode.NthDayOfMonth;
-                        job.TempJob.JobScheduleOption.Monthly.NthDayOfMonth = SelectDay;
+                        naviInfo.TempJob.JobScheduleOption.Monthly.MonthlyMode = BIUCore.Models.MonthlyMode.NthDayOfMonth;
+                        naviInfo.TempJob.JobScheduleOption.Monthly.NthDayOfMonth = SelectDay;
                     }
                     else if (IsUseWeekDayInMonthly)
                     {
-                        job.TempJob.JobScheduleOption.Monthly.MonthlyMode = BIUCore.Models.MonthlyMode.NthWeekOfMonth;
-                        job.TempJob.JobScheduleOption.Monthly.NthWeekOfMonth = SelectedMonthlyType;
-                        job.TempJob.JobScheduleOption.Monthly.DayOfWeek = SelectedWeeklyType;
+                        naviInfo.TempJob.JobScheduleOption.Monthly.MonthlyMode = BIUCore.Models.MonthlyMode.NthWeekOfMonth;
+                        naviInfo.TempJob.JobScheduleOption.Monthly.NthWeekOfMonth = SelectedMonthlyType;
+                        naviInfo.TempJob.JobScheduleOption.Monthly.DayOfWeek = SelectedWeeklyType;
                     }
                     break;
                 case JobScheduleType.Manually:

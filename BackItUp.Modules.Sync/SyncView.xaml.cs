@@ -74,10 +74,10 @@ namespace BackItUp.Modules.Sync
 
                 // A fresh MouseWheel with the same delta, raised on the ListBox, bubbles to its
                 // ancestors so the surrounding page scrolls by the same amount instead.
-                MouseWheelEventArgs _arg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
+                MouseWheelEventArgs wheelArgs = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
                 // RaiseEvent requires RoutedEvent to be set on the args.
-                _arg.RoutedEvent = MouseWheelEvent;
-                this.syncJobsListBox.RaiseEvent(_arg);
+                wheelArgs.RoutedEvent = MouseWheelEvent;
+                this.syncJobsListBox.RaiseEvent(wheelArgs);
             }
         }
 
