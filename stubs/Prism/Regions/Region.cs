@@ -181,8 +181,8 @@ namespace Microsoft.Practices.Prism.Regions
         private static string GetViewName(Uri target)
         {
             string text = target.OriginalString;
-            int query = text.IndexOf('?');
-            return query < 0 ? text : text.Substring(0, query);
+            int queryStart = text.IndexOf('?');
+            return queryStart < 0 ? text : text.Substring(0, queryStart);
         }
 
         private static void NotifyNavigatedFrom(object view, NavigationContext context)
